@@ -37,10 +37,8 @@ public class LevelControl : MonoBehaviour {
 	}
 	void Start () {
 		pausedTime = Time.timeScale;
-		// The post-increment passes the current status and then advances the field. With the field
-		// still at defaultStatus, GameStatusChange receives the same value and returns at once, so
-		// no dialog is switched here.
-		GameStatusChange(this.gameStatus++);
+		// The level starts playing: the play dialog and the joystick are shown.
+		GameStatusChange(GameStatus.Playing);
 		totalTime = fpsPlayerScript.Leveltimer;
 	}
 	
@@ -83,6 +81,7 @@ public class LevelControl : MonoBehaviour {
 	public void MapButton_Click(bool show) {
 		if(show) {
 			InputControl.lockControls = true;
+			IndicatorDistance.isShowingMap = true;
 			// Passing through defaultStatus hides every dialog while the map is shown. Closing the
 			// map goes to Resume, not Playing.
 			GameStatusChange(GameStatus.defaultStatus);
@@ -99,9 +98,9 @@ public class LevelControl : MonoBehaviour {
 		} else {
 			PlayerPrefs.SetString("MenuWindow", "Home");
 		}
-		// This writes the current scene index into the progress key before loading the next scene.
+		// This writes the current scene index into the progress key before loading the menu.
 		PlayerPrefs.SetInt ("currentLevelMoreThan5", Application.loadedLevel);
-		LevelLoader (Application.loadedLevel+1);
+		LevelLoader (0);
 
 	}
 	

@@ -12,9 +12,7 @@ public class LevelController : MonoBehaviour {
 	
 	}
 
-	/// <summary>
-	/// Has no body, so calling it does nothing.
-	/// </summary>
 	public void lockControls(){
+		InputControl.lockControls = true;
 	}
 }

@@ -1,0 +1,9 @@
+public enum GameStatus {
+	defaultStatus,
+	Playing,
+	Pause,
+	Resume,
+	Restart,
+	Clear,
+	Failed
+}
