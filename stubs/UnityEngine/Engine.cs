@@ -85,7 +85,7 @@ namespace UnityEngine {
 
 		/// <summary>Runs a coroutine to its next yield, and schedules the rest while its owner lives.</summary>
 		internal static void Step(MonoBehaviour owner, IEnumerator routine) {
-			if (!owner || routine == null) return;
+			if (!owner) return;
 			bool more;
 			try {
 				more = routine.MoveNext();
@@ -138,9 +138,9 @@ namespace UnityEngine {
 				if (c is UI.Text text) line += " \"" + text.text + "\"";
 				else if (c is UI.Slider slider) line += " value " + slider.value;
 				else if (c is UI.Scrollbar bar) line += " value " + bar.value;
-				else if (c is MonoBehaviour) line += " " + c.GetType().Name + "(" + string.Join(" ", c.GetType().GetFields()
+				else if (c is Behaviour b) line += " " + c.GetType().Name + "(" + string.Join(" ", c.GetType().GetFields()
 					.Where(f => f.DeclaringType.Assembly != typeof(Engine).Assembly && (f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string)))
-					.Select(f => f.Name + "=" + f.GetValue(c))) + ")";
+					.Select(f => f.Name + "=" + f.GetValue(c))) + ")" + (b.enabled ? "" : " disabled");
 			}
 			Console.WriteLine(line);
 			foreach (Transform child in t.children) Show(child, indent + "  ");
