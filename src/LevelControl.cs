@@ -98,8 +98,10 @@ public class LevelControl : MonoBehaviour {
 		} else {
 			PlayerPrefs.SetString("MenuWindow", "Home");
 		}
-		// This writes the current scene index into the progress key before loading the menu.
-		PlayerPrefs.SetInt ("currentLevelMoreThan5", Application.loadedLevel);
+		// This writes the current scene index into the progress key before loading the menu, unless
+		// a higher value is already stored there.
+		if (Application.loadedLevel > PlayerPrefs.GetInt ("currentLevelMoreThan5"))
+			PlayerPrefs.SetInt ("currentLevelMoreThan5", Application.loadedLevel);
 		LevelLoader (0);
 
 	}
@@ -315,13 +317,12 @@ public class LevelControl : MonoBehaviour {
 			failedDialog.SetActive(false);
 			playDialog.SetActive(false);
 			PauseTimeScaleToggle(true);
-			// When the first ad call returns true, return skips UpdateAdsStatus. Otherwise
-			// UpdateAdsStatus issues a second round of ad calls for the same status.
+			// Either way return skips UpdateAdsStatus, so one pause asks for one ad.
 			if(AdsManager.Instance.ShowUnityadd()){
 				return;
 			}
 			AdsManager.Instance.ShowHeyzapp();
-			break;
+			return;
 		case GameStatus.Resume:
 			playDialog.SetActive (true);
 			joystick.SetActive (true);
@@ -357,7 +358,7 @@ public class LevelControl : MonoBehaviour {
 				return;
 			}
 			AdsManager.Instance.ShowInterstitial();
-			break;
+			return;
 		default:
 			print("Nothing Changed in Dialog");
 			break;

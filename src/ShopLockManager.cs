@@ -44,9 +44,8 @@ public class ShopLockManager : MonoBehaviour {
 				sb.value -= 0.01f;
 			}
 			scrol++;
-			// WaitForSeconds runs on scaled time, so this scrolling stalls while the time scale is
-			// 0.
-			yield return new WaitForSeconds(0.02f);
+			// The shop is open while paused at time scale 0, so the wait runs on real time.
+			yield return new WaitForSecondsRealtime(0.02f);
 		}
 	}
 }

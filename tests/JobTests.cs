@@ -181,10 +181,12 @@ public class JobTests : IDisposable {
 
 	[Fact]
 	public void MenuButtonsLoadTheMenuOnTheMapOrHome() {
+		PlayerPrefs.SetInt("currentLevelMoreThan5", 2);
 		LoadLevel(1);
 		Run("call LevelControl MenuButton_Click true", "wait 0.1");
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.True(On("MapView"));
+		Assert.Equal(2, PlayerPrefs.GetInt("currentLevelMoreThan5"));
 		LoadLevel(1);
 		Run("call LevelControl MenuButton_Click false", "wait 0.1");
 		Assert.Equal(0, Application.loadedLevel);
@@ -224,9 +226,10 @@ public class JobTests : IDisposable {
 		Run("key Escape", "call Shop Scroll true");
 		Assert.False(On("Lock0"));
 		Assert.True(On("Lock1") && On("Lock2") && On("Lock3") && On("Lock4"));
-		Assert.Equal(0.01f, Find("ShopScrollbar").GetComponent<Scrollbar>().value, 3);
+		Run("wait 2.1");
+		Assert.Equal(1f, Find("ShopScrollbar").GetComponent<Scrollbar>().value, 3);
 		Run("call Shop Scroll false");
-		Assert.Equal(0f, Find("ShopScrollbar").GetComponent<Scrollbar>().value, 3);
+		Assert.Equal(0.98f, Find("ShopScrollbar").GetComponent<Scrollbar>().value, 3);
 	}
 
 	[Fact]

@@ -12,13 +12,13 @@ namespace UnityEngine {
 	/// <summary>
 	/// The host part. A frame lasts 0.02 s: Awake once for every behaviour on an active object, then
 	/// Start once, Update, then the due Invokes and coroutines, then the loads in progress. deltaTime,
-	/// Invoke and WaitForSeconds run on scaled time.
+	/// Invoke and WaitForSeconds run on scaled time, WaitForSecondsRealtime on real time.
 	/// </summary>
 	public static class Engine {
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<AsyncOperation> loading = new List<AsyncOperation>();
 		static Dictionary<int, Action> scenes = new Dictionary<int, Action>();
-		static List<(MonoBehaviour owner, float due, IEnumerator routine)> timers = new List<(MonoBehaviour, float, IEnumerator)>();
+		static List<(MonoBehaviour owner, float due, bool realtime, IEnumerator routine)> timers = new List<(MonoBehaviour, float, bool, IEnumerator)>();
 		static string lastLine;
 
 		public static void Register(int index, Action build) { scenes[index] = build; }
@@ -28,7 +28,7 @@ namespace UnityEngine {
 			Unload();
 			Input.down.Clear();
 			Time.timeScale = 1f;
-			Time.time = 0f;
+			Time.time = Time.realtime = 0f;
 			lastLine = null;
 			PlayerPrefs.Load(prefsFile);
 		}
@@ -59,6 +59,7 @@ namespace UnityEngine {
 		public static void Frame() {
 			Time.deltaTime = 0.02f * Time.timeScale;
 			Time.time += Time.deltaTime;
+			Time.realtime += 0.02f;
 			foreach (MonoBehaviour b in Live().Where(b => !b.awoken)) {
 				b.awoken = true;
 				Send(b, "Awake");
@@ -68,7 +69,7 @@ namespace UnityEngine {
 				Send(b, "Start");
 			}
 			foreach (MonoBehaviour b in Live().Where(b => b.started && b.enabled)) Send(b, "Update");
-			var due = timers.FindAll(t => t.due <= Time.time);
+			var due = timers.FindAll(t => t.due <= (t.realtime ? Time.realtime : Time.time));
 			timers.RemoveAll(due.Contains);
 			foreach (var t in due) Step(t.owner, t.routine);
 			foreach (AsyncOperation op in loading.ToList()) {
@@ -93,7 +94,8 @@ namespace UnityEngine {
 				Print(e.GetType().Name + ": " + e.Message);
 				return;
 			}
-			if (more) timers.Add((owner, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0f), routine));
+			if (more && routine.Current is WaitForSecondsRealtime wait) timers.Add((owner, Time.realtime + wait.seconds, true, routine));
+			else if (more) timers.Add((owner, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0f), false, routine));
 		}
 
 		/// <summary>A method by name, private, static or inherited too.</summary>
@@ -172,7 +174,13 @@ namespace UnityEngine {
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
+	public class WaitForSecondsRealtime {
+		internal float seconds;
+		public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
+	}
+
 	public static class Time {
+		internal static float realtime;
 		public static float timeScale = 1f;
 		public static float deltaTime;
 		public static float time;
