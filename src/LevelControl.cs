@@ -15,7 +15,7 @@ public class LevelControl : MonoBehaviour {
 	public GameObject failedDialog;
 	public GameObject levelLoadingObj;
 	public GameObject Radar;
-	private float pausedTime;
+	private float timeScaleBeforePause;
 	public static LevelControl instance;
 	public bool locked = false;
 	private float totalTime;
@@ -36,7 +36,7 @@ public class LevelControl : MonoBehaviour {
 		instance = this;
 	}
 	void Start () {
-		pausedTime = Time.timeScale;
+		timeScaleBeforePause = Time.timeScale;
 		// The level starts playing: the play dialog and the joystick are shown.
 		GameStatusChange(GameStatus.Playing);
 		totalTime = fpsPlayerScript.Leveltimer;
@@ -370,10 +370,10 @@ public class LevelControl : MonoBehaviour {
 		// The current scale is saved only when pausing from a running scale, so a repeated pause
 		// does not overwrite it with 0. Any non-pause call restores the saved value.
 		if (Time.timeScale > 0f && pause) {
-			pausedTime = Time.timeScale;
+			timeScaleBeforePause = Time.timeScale;
 			Time.timeScale = 0f;
 		} else {
-			Time.timeScale= pausedTime;
+			Time.timeScale= timeScaleBeforePause;
 		}
 	}
 }
