@@ -8,13 +8,13 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of shared/PLAN.md, each through the example's scenes and commands, then the rules they rest on.
+/// Each use of the menu and the levels, through the example's scenes and commands, then the rules they rest on.
 /// </summary>
-public class JobTests : IDisposable {
+public class GameTests : IDisposable {
 	readonly StringWriter output = new StringWriter();
 	readonly string prefsFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 
-	public JobTests() {
+	public GameTests() {
 		Console.SetOut(output);
 		StartProgram();
 	}
