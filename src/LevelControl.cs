@@ -172,12 +172,11 @@ public class LevelControl : MonoBehaviour {
 						Radar.SetActive(false);
 			int kills = GameScores.instance.kills;
 			int headShots = GameScores.instance.headshots;
-			float CompletionTime = totalTime - fpsPlayerScript.Leveltimer;
-			int iCompletionTime = (int)CompletionTime;
+			int completionTime = (int)(totalTime - fpsPlayerScript.Leveltimer);
 
 			// For example, 3 kills, 2 headshots and 75 s elapsed give 300 + 300 + 750 = 1350. A
 			// slower finish scores higher.
-			totalGameScore = ((kills*100) + (headShots*150)) +  (iCompletionTime*10);
+			totalGameScore = ((kills*100) + (headShots*150)) +  (completionTime*10);
 			GameScoreText.text = ""+totalGameScore;
 			
 			// Scenes up to index 5 add to Scen1Score and later scenes add to Scen2Score. The
